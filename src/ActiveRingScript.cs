@@ -52,7 +52,7 @@ public class ActiveRingScript : MonoBehaviour {
 
     void OnTriggerExit(Collider other) {
         _collisionCount--;
-        _isColliding = false;
+        _isColliding = _collisionCount > 0;
     }
 
     void OnTriggerStay(Collider other) {

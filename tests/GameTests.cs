@@ -86,7 +86,7 @@ public class GameTests
     [Fact]
     public void BoopScoresOnlyWhenSwitchedOnOverABlock()
     {
-        var (game, ring, dot, _) = BuildGame();
+        var (game, ring, dot, dash) = BuildGame();
         Collider block = dot.transform.GetChild(0).GetComponent<Collider>();
         Action<string> send = message => ring.gameObject.SendMessage(message, block);
         ring.SetColliderEnabled(false);
@@ -105,6 +105,12 @@ public class GameTests
         send("OnTriggerEnter");
         send("OnTriggerStay");
         Assert.Equal(1, game.Score);
+        Collider other = Child(dash, 0).GetComponent<Collider>();
+        ring.gameObject.SendMessage("OnTriggerEnter", other);
+        ring.gameObject.SendMessage("OnTriggerExit", other);
+        ring.SetColliderEnabled(true);
+        send("OnTriggerStay");
+        Assert.Equal(2, game.Score);
     }
 
     [Fact]
