@@ -72,7 +72,7 @@ public class TitleControllerScript : MonoBehaviour
         }
         else
         {
-            LevelSelectNext.enabled = false; ;
+            LevelSelectNext.enabled = false;
         }
     }
 
