@@ -28,10 +28,9 @@ public class TitleControllerScript : MonoBehaviour
         SpeedSlider.value = Speed;
         ChaosSlider.value = Chaos;
 
-        RectTransform levelContainerRect = LevelSelectContainer.GetComponent<RectTransform>();
         // Each row takes 60 units of height, and the extra 10 leaves a bottom margin, so 5 levels
         // give a height of 310.
-        levelContainerRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (GameManager.Instance.LevelList.Count * 60) + 10);
+        LevelSelectContainer.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, (GameManager.Instance.LevelList.Count * 60) + 10);
 
         for (int i = 0; i < GameManager.Instance.LevelList.Count; i++)
         {
